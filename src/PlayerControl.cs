@@ -304,9 +304,10 @@ public class PlayerControl : MonoBehaviour {
 			playerState = PlayerState.idle;
 				if(isMoveLeft)
 				{OnMoveLeft();}
+				if(isMoveRight){OnMoveRight();}
 				if(isMoveDown){OnMoveDown();}
 				if(isMoveUp){OnMoveUp();}
-				if(!isMoveLeft && !isMoveUp && !isMoveDown) {Idle();}
+				if(!isMoveLeft && !isMoveRight && !isMoveUp && !isMoveDown) {Idle();}
 				}
 	}
 
@@ -347,10 +348,10 @@ public class PlayerControl : MonoBehaviour {
 				}
 
 		else {
-			Time.timeScale = 0;
 			// The first death pauses and offers the revive panel; any later one kills outright.
 			if(counths == 0)
 			{counths++;
+				Time.timeScale = 0;
 				hs.SetActive(true);
 			}
 			else{
@@ -412,9 +413,10 @@ public class PlayerControl : MonoBehaviour {
 		playerState = PlayerState.idle;
 		if(isMoveLeft)
 		{OnMoveLeft();}
+		if(isMoveRight){OnMoveRight();}
 		if(isMoveDown){OnMoveDown();}
 		if(isMoveUp){OnMoveUp();}
-		if(!isMoveLeft && !isMoveUp && !isMoveDown) {Idle();}
+		if(!isMoveLeft && !isMoveRight && !isMoveUp && !isMoveDown) {Idle();}
 	}
 
 	public void next()
