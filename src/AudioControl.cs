@@ -10,6 +10,12 @@ public class AudioControl : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
+        // A copy from loading this scene again goes, so the music plays once.
+        if (Instance != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
         Instance = this;
         OpenSound("bg");
         // Keeps the background music object alive across scene loads.

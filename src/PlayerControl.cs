@@ -84,7 +84,7 @@ public class PlayerControl : MonoBehaviour {
 							isMoveRight = false;
 							isMoveUp = false;
 							isMoveDown = false;
-							countAttack = 1;
+							countAttack = 0;
 							isAttack = false;
 							Time.timeScale = 1;
 							Idle();
@@ -147,8 +147,9 @@ public class PlayerControl : MonoBehaviour {
 						// Normalizing keeps diagonal speed equal to straight speed, so (1,1) moves
 						// at speed, not speed times 1.41.
 						transform.Translate (Vector3.Normalize (directionMove) * Time.smoothDeltaTime * speed);
+			// The camera only scrolls forward: directionMove.x is local, so the facing is checked.
 			if(GameManager.Instance.isMoveCam)
-			{if(transform.position.x > Camera.main.transform.position.x -2)
+			{if(transform.position.x > Camera.main.transform.position.x -2 && transform.right.x > 0)
 			{
 					Camera.main.transform.position += new Vector3(Vector3.Normalize(directionMove).x * Time.smoothDeltaTime * speed,0,0);
 			}

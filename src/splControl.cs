@@ -24,13 +24,13 @@ public class splControl : MonoBehaviour {
         ConstantSdk.sdkControl.setDefaultAds("default", "admob", "YOUR_ADMOB_INTERSTITIAL_UNIT_ID", 1, 1, 0, 0, 0, 0);
         ConstantSdk.sdkControl.setDefaultAds("default_banner", "admob", "YOUR_ADMOB_BANNER_UNIT_ID", 1, 1, 0, 0, 0, 0);
         
+		interAdControl = new InterstitialAdControl ();
+        // If HandleOnFinish never runs, scene 1 still loads after 6 seconds.
+        networkErrorRoutine = StartCoroutine(RunGameonNetWorkError());
         // Subscribing before startSDK means a finish event raised during startup still reaches the
         // handler.
         ConstantSdk.sdkControl.onFinish += HandleOnFinish;
 		ConstantSdk.sdkControl.startSDK ();
-		interAdControl = new InterstitialAdControl ();
-        // If HandleOnFinish never runs, scene 1 still loads after 6 seconds.
-        networkErrorRoutine = StartCoroutine(RunGameonNetWorkError());
     }
     void Start()
     {
@@ -42,6 +42,7 @@ public class splControl : MonoBehaviour {
     IEnumerator RunGameonNetWorkError()
     {
         yield return new WaitForSeconds(6f);
+        ConstantSdk.sdkControl.onFinish -= HandleOnFinish;
         SceneManager.LoadScene(1);
     }
     IEnumerator StartGame()

@@ -1,7 +1,8 @@
 // Stand-in for Unity's Java bridge, with the phone's Java side stood in for: each static call
 // prints its class, method and arguments; nothing loads an ad. The SDK's start call is answered on
 // a later frame through its listener's onFinish, as the SDK does once its request is done; with
-// the environment variable NO_NETWORK set, as on a phone without network, it never answers.
+// the environment variable NO_NETWORK set, as on a phone without network, it never answers; a
+// test may set answerAtOnce to have it answered during the call itself.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -19,6 +20,8 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
+        public static bool answerAtOnce;
+
         public AndroidJavaClass(string className) : base(className) { }
 
         /// <summary>"currentActivity" gives an object that stands for the activity.</summary>
@@ -30,7 +33,11 @@ namespace UnityEngine
         {
             Console.WriteLine(className + "." + methodName + "(" + string.Join(", ", args) + ")");
             if (className == "a.a.B" && methodName == "a" && Environment.GetEnvironmentVariable("NO_NETWORK") == null)
-                foreach (var listener in args.OfType<AndroidJavaProxy>()) Engine.Later(() => listener.Invoke("onFinish", new object[] { 1, "" }));
+                foreach (var listener in args.OfType<AndroidJavaProxy>())
+                {
+                    Action answer = () => listener.Invoke("onFinish", new object[] { 1, "" });
+                    if (answerAtOnce) answer(); else Engine.Later(answer);
+                }
             return default;
         }
     }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +22,7 @@ public abstract class Game : IDisposable
         Console.SetOut(output);
         MenuControl.indexnv = 0;
         MenuControl.indexmap = 0;
+        AudioControl.Instance = null;
         Program.Start();
     }
 
@@ -80,6 +82,14 @@ public class Jobs : Game
         Assert.Equal(0, Application.loadedLevel);
         Run("wait 0.3");
         Assert.Equal(1, Application.loadedLevel);
+
+        // An SDK that answers during its start call still gets the start ad and the menu.
+        AndroidJavaClass.answerAtOnce = true;
+        try { Program.Start(); }
+        finally { AndroidJavaClass.answerAtOnce = false; }
+        Run("wait 0.8");
+        Assert.Equal(2, Count(Printed, "loadAndShowAds(start_app"));
+        Assert.Equal(1, Application.loadedLevel);
     }
 
     [Fact]
@@ -90,6 +100,10 @@ public class Jobs : Game
         Assert.Equal(1, Count(Printed, "MasterAudio.PlaySound(bg)"));
         Assert.Contains("MasterAudio.PlaySound(attack1)", Printed);
         Assert.Same(AudioControl.Instance.gameObject, Find("music"));
+        SceneManager.LoadScene(0);
+        Run("wait 0.1");
+        Assert.Equal(1, Count(Printed, "MasterAudio.PlaySound(bg)"));
+        Assert.Single(Engine.Scene, o => o.name == "music");
     }
 
     [Fact]
@@ -140,8 +154,11 @@ public class Jobs : Game
         Assert.True(Camera.main.transform.position.x > 1.5f);
         Run("press UpArrow", "wait 1");
         Assert.Equal(-0.7f, player.position.y, 3);
+        float camera = Camera.main.transform.position.x;
+        player.position = new Vector3(camera + 2, player.position.y);
         Run("release UpArrow", "release RightArrow", "press LeftArrow", "wait 4");
         Assert.Equal(180, player.eulerAngles.y);
+        Assert.Equal(camera, Camera.main.transform.position.x);
         Assert.Equal(Camera.main.transform.position.x - 6, player.position.x, 3);
         Run("release LeftArrow", "wait 0.1");
         Assert.Equal("player_idle", Clip(Player.gameObject));
@@ -201,9 +218,12 @@ public class Jobs : Game
     public void Hits_shrink_the_bar_and_declining_the_revive_ends_the_game()
     {
         Fight();
+        Run("press RightArrow");
         Player.hit();
         Assert.Equal(2f / 3, Fill, 3);
         Assert.Equal("player_hit", Clip(Player.gameObject));
+        Run("wait 0.5");
+        Assert.Equal("player_move", Clip(Player.gameObject));
         Player.hit();
         Player.hit();
         Assert.True(Shown(Player.hs));
