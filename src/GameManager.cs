@@ -36,8 +36,8 @@ public class GameManager : MonoBehaviour {
         // Convert.ToInt32 accepts surrounding whitespace such as newlines but throws on empty or
         // non-numeric entries.
         _data=reader.text.Split(',');
-        countMap = System.Convert.ToInt32(_data[0].ToString());
-        indexEnemy = System.Convert.ToInt32(_data[1].ToString());
+        countMap = System.Convert.ToInt32(_data[0]);
+        indexEnemy = System.Convert.ToInt32(_data[1]);
     }
     float distanceCreate;
     public int countCurrentEnemy;
@@ -73,7 +73,7 @@ public class GameManager : MonoBehaviour {
         isMoveCam = false;
 
         distanceCreate += 10;
-        for (int i = 0; i < System.Convert.ToInt32(_data[indexCurentMap].ToString()); i++)
+        for (int i = 0; i < System.Convert.ToInt32(_data[indexCurentMap]); i++)
         {
             yield return new WaitForSeconds(Random.Range(0.1f, 0.5f));
             // Random.Range's int upper bound is exclusive, so picks come from Enemy[0] to
@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour {
     {
         countCurrentEnemy++;
         // The wave is cleared when deaths reach its count.
-        if (countCurrentEnemy >= System.Convert.ToInt32(_data[indexCurentMap].ToString()) && indexCurentMap < countMap + 1)
+        if (countCurrentEnemy >= System.Convert.ToInt32(_data[indexCurentMap]) && indexCurentMap < countMap + 1)
         {
             indexCurentMap++;
             isMoveCam = true;
