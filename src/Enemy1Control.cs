@@ -260,10 +260,10 @@ public class Enemy1Control : EnemyControl {
     {
         // Casts 0.75 units forward from _ori against layer 8 only; the sound plays whether or not
         // the ray hits.
-        RaycastHit2D a = Physics2D.Raycast(_ori.position, transform.right, 0.75f, 1 << 8);
+        RaycastHit2D playerHit = Physics2D.Raycast(_ori.position, transform.right, 0.75f, 1 << 8);
         AudioControl.Instance.OpenSound("knife");
 
-        if (a.collider != null)
+        if (playerHit.collider != null)
         {
             PlayerControl.Instance.hit();
         }

@@ -24,7 +24,7 @@ public class PlayerControl : MonoBehaviour {
 	private int countAttack;
 	private bool isAttack;
 
-	private int counths;
+	private int countRevive;
 
 	private Vector2 directionMove;
 
@@ -53,7 +53,7 @@ public class PlayerControl : MonoBehaviour {
 		Time.timeScale = 1;
 		_hp = hp;
 		hpBar.changeBar (1);
-		counths = 0;
+		countRevive = 0;
 		// The animator blend value picks the character skin chosen in the menu.
 		_ani.SetFloat ("player", MenuControl.indexnv);
 		interAdControl = new SDK.Api.InterstitialAdControl ();
@@ -350,8 +350,8 @@ public class PlayerControl : MonoBehaviour {
 
 		else {
 			// The first death pauses and offers the revive panel; any later one kills outright.
-			if(counths == 0)
-			{counths++;
+			if(countRevive == 0)
+			{countRevive++;
 				Time.timeScale = 0;
 				hs.SetActive(true);
 			}

@@ -12,10 +12,10 @@ public class chaiControl : MonoBehaviour {
 	{
 		_rig.bodyType = RigidbodyType2D.Dynamic;
 		_rig.velocity = force;	
-		Invoke ("no", delaytime);
+		Invoke ("explode", delaytime);
 	}
 	
-	void no()
+	void explode()
 	{
 		Instantiate (lua, transform.position, Quaternion.identity);
 				Destroy (gameObject);
