@@ -34,7 +34,7 @@ public class splControl : MonoBehaviour {
     }
     void Start()
     {
-        if (Advertisement.isSupported == true) 
+        if (Advertisement.isSupported) 
         {
             Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
         }
